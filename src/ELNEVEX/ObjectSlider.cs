@@ -27,9 +27,7 @@ namespace ELNEVEX {
 		void FixedUpdate() {
 			float clock = Time.timeSinceLevelLoad;
 			
-			// Only the first pause plus one move; the negative branch below adds the full
-			// four-phase cycle.
-			fullCycle = _pauseA + _movingTime;
+			fullCycle = _pauseA + _movingTime + _pauseB + _movingTime;
 			
 			// While stopped, the offset keeps tracking the clock so movement resumes from cycle
 			// position 0.

@@ -22,6 +22,7 @@ namespace ELNEVEX {
 		public void push( T b ) {
 		    data[writePos] = b;
 			if( avail < data.Length ) avail++;
+			else readPos = (readPos+1) % data.Length;
 			writePos = (writePos+1) % data.Length;
 		}
 		
