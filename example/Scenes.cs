@@ -14,6 +14,7 @@ public class Level {
 	public RoundTimer roundTimer;
 	public GameplayManager gameplay;
 	public SideCamera sideCamera;
+	public RandomPewVoice voice;
 	public ObjectSlider slider;
 }
 
@@ -47,6 +48,7 @@ public static class Scenes {
 		GameObject go = new GameObject(name);
 		go.transform.parent = parent.transform;
 		go.transform.localPosition = new Vector3(x, y, 0);
+		go.transform.localRotation = Quaternion.identity;
 		return go;
 	}
 
@@ -161,7 +163,8 @@ public static class Scenes {
 		GameObject voice = new GameObject("Pew voice");
 		voice.SetActive(false);
 		voice.AddComponent<AudioSource>();
-		voice.AddComponent<RandomPewVoice>().clips = new AudioClip[] { Clip("pew 1"), Clip("pew 2"), Clip("pew 3") };
+		level.voice = voice.AddComponent<RandomPewVoice>();
+		level.voice.clips = new AudioClip[] { Clip("pew 1"), Clip("pew 2"), Clip("pew 3") };
 
 		Camera(level.p2);
 		go.SetActive(true);
