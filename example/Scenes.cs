@@ -206,8 +206,9 @@ public static class Scenes {
 		GameObject platform = new GameObject("Moving platform");
 		platform.SetActive(false);
 		level.slider = platform.AddComponent<ObjectSlider>();
-		level.slider.pos_start = Child(platform, "start", 5, 0).transform;
-		level.slider.pos_stop = Child(platform, "stop", 5, 3).transform;
+		GameObject path = new GameObject("Platform path");
+		level.slider.pos_start = Child(path, "start", 5, 0).transform;
+		level.slider.pos_stop = Child(path, "stop", 5, 3).transform;
 		level.slider._movingTime = 2;
 		level.slider._pauseA = level.slider._pauseB = 1;
 
