@@ -17,7 +17,6 @@ namespace UnityEngine {
 
 	public class GUIContent {
 		public string text = "";
-		public Texture image;
 		public GUIContent(string text) { this.text = text; }
 	}
 
@@ -70,7 +69,7 @@ namespace UnityEngine {
 
 		public static bool Button(string text, GUIStyle style, params GUILayoutOption[] options) { return Element("LayoutButton", text, style, options); }
 		public static bool Button(GUIContent content, GUIStyle style, params GUILayoutOption[] options) {
-			return Element("LayoutButton", content.image != null ? content.image.name : content.text, style, options);
+			return Element("LayoutButton", content.text, style, options);
 		}
 		public static bool Button(Texture image, GUIStyle style, params GUILayoutOption[] options) { return Element("LayoutButton", image?.name, style, options); }
 		public static void Label(string text, GUIStyle style, params GUILayoutOption[] options) { Element("LayoutLabel", text, style, options); }
