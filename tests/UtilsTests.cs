@@ -98,12 +98,8 @@ public class UtilsTests {
 		Assert.Equal("1990", fields[GA_ServerFieldTypes.Fields[GA_ServerFieldTypes.FieldType.Birth_year]]);
 		Assert.Equal(2, fields.Count);
 
-		StringWriter output = new StringWriter();
-		TextWriter stdout = Console.Out;
-		Console.SetOut(output);
-		new GA_User().NewUser(GA_User.Gender.Unknown, null, null);
-		Console.SetOut(stdout);
+		string output = Run.Output(() => new GA_User().NewUser(GA_User.Gender.Unknown, null, null));
 		Assert.Equal(before + 2, GA_Queue.items.Count);
-		Assert.Contains("No data to send", output.ToString());
+		Assert.Contains("No data to send", output);
 	}
 }
