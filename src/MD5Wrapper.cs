@@ -20,6 +20,7 @@ public static class MD5Wrapper
 
         MD5CryptoServiceProvider md5 = new MD5CryptoServiceProvider();
         byte[] hashBytes = md5.ComputeHash(bytes);
+        md5.Clear();
 
         string hashString = string.Empty;
 

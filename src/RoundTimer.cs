@@ -97,16 +97,14 @@ public class RoundTimer : MonoBehaviour {
             }
             break;
         case State.FIGHT:
-            // A time-out is checked first, but the HP checks below still run in the same frame. A
-            // knockout on the last frame therefore also starts a victory.
+            // A time-out is checked first; a knockout on the last frame then counts as a draw.
             if( seconds <= 0 ) {
                 // Draw
                 if( ELNEVEX.AudioManager.instance != null ) ELNEVEX.AudioManager.instance.playOneShot2D(snd_timeout);
                 timeoutAlphaTime = timeoutAlphaMaxTime + 1.0f;
                 state = State.END;
                 StartCoroutine(onTimeout());
-            }
-            if( p1Status.HP <= 0 ) {
+            } else if( p1Status.HP <= 0 ) {
                 if( ELNEVEX.AudioManager.instance != null ) ELNEVEX.AudioManager.instance.playOneShot2D(snd_p2win);
                 // Alpha reaches 3, so the win texture stays opaque for two seconds and then fades
                 // over one.

@@ -74,7 +74,7 @@ public class UI {
     public static bool LayoutToggle(ref bool val, GUIContent content) {
         bool clicked = false;
         GUILayout.BeginHorizontal();
-        if( GUILayout.Button(content, val ? "Toggle ON" : "Toggle OFF") ) {
+        if( GUILayout.Button(string.Empty, val ? "Toggle ON" : "Toggle OFF") ) {
             val = !val;
             clicked = true;
             ELNEVEX.AudioManager.playClick();

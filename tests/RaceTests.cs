@@ -144,10 +144,10 @@ public class RaceTests {
 		float[] data = { 0.2f, -0.8f, 0.6f, 0.1f };
 		Engine.Call(filter, "OnAudioFilterRead", data, 2);
 		Assert.Equal(new[] { 0.1f, -0.4f, 0.3f, 0.05f }, data);
-		Assert.Equal((0.3f, 0.3f), (filter._peak, filter._peakSlow));
+		Assert.Equal((0.4f, 0.4f), (filter._peak, filter._peakSlow));
 		Engine.Call(filter, "OnAudioFilterRead", new[] { 0.2f, 0.1f }, 2);
-		Assert.Equal(0.285f, filter._peak, 5);
-		Assert.Equal(0.3f, filter._peakSlow);
+		Assert.Equal(0.38f, filter._peak, 5);
+		Assert.Equal(0.4f, filter._peakSlow);
 
 		amplifier._volume = 2;
 		data = new[] { 0.25f, 0.1f };

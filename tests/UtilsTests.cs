@@ -28,6 +28,7 @@ public class UtilsTests {
 	[Fact]
 	public void StringsBitsAndBytes() {
 		Assert.Equal("Red team wins", Utils.getUncoloredString("<color=#cc3431>Red team</color> wins"));
+		Assert.Equal("Red <color=red team", Utils.getUncoloredString("Red <color=red team</color>"));
 		Assert.Equal(90, Utils.computeActorHeading(new Vector3(2, 0, 0)), 3);
 		Assert.Equal(0, Utils.computeActorHeading(new Vector3(0, 0, 5)), 3);
 

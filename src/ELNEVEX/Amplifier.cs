@@ -17,7 +17,7 @@ namespace ELNEVEX
             for (var i = 0; i < data.Length; ++i)
             {
                 data[i] *= _volume;
-                _peak = Mathf.Max(data[i], _peak);
+                _peak = Mathf.Max(Mathf.Abs(data[i]), _peak);
                 _peakSlow = Mathf.Max(_peakSlow, _peak);
             }
         }

@@ -42,6 +42,7 @@ namespace ELNEVEX {
                 int pos = res.IndexOf("<color=");
                 if( pos < 0 ) break;
                 int spos = res.IndexOf('>',pos);
+                if( spos < 0 ) break;
                 res = res.Remove(pos,spos - pos + 1);
             }
             return res;
@@ -106,6 +107,7 @@ namespace ELNEVEX {
             // differently on different machines.
             byte[] inputBytes = System.Text.Encoding.Default.GetBytes(input);
             byte[] hash = sha1.ComputeHash(inputBytes);
+            sha1.Clear();
             string out_str = String.Empty;
             foreach (byte b in hash) {
                 // Yields 40 lowercase hex characters.
