@@ -4,18 +4,7 @@ using UnityEngine;
 using Xunit;
 
 public class FightTests {
-	/// <summary>
-	/// Picks a fight on the news page and runs its first frame.
-	/// </summary>
-	static Level Fight(string button) {
-		Run.ToNews();
-		Run.Click(button);
-		Engine.Step();
-		return Scenes.level;
-	}
-
 	static PlayerStatus Status(Balancer b) { return b.GetComponent<PlayerStatus>(); }
-	static AudioClip LastSound() { return AudioManager.instance.audio.lastOneShot; }
 	static JointSpring Spring(HingeJoint joint) { return joint.spring; }
 
 	static Collision Hit(Component struck, float speed) {
@@ -27,16 +16,16 @@ public class FightTests {
 
 	[Fact]
 	public void RoundCountsDownFightsAndReloads() {
-		Level level = Fight("Fight!");
+		Level level = Run.PickLevel("Fight!");
 		RoundTimer timer = level.roundTimer;
 		Assert.Equal(93 - Engine.frameTime, timer.seconds, 3);
 		Assert.True(level.p1.playerInput.inhibit && level.p2.playerInput.inhibit);
 		Assert.True(Run.Drew("Label \"90\" RoundTime"));
 		Engine.Run(1.1f);
-		Assert.Equal((RoundTimer.State.READY, timer.snd_ready), (timer.state, LastSound()));
+		Assert.Equal((RoundTimer.State.READY, timer.snd_ready), (timer.state, Run.LastSound()));
 		Assert.True(Run.Drew("DrawTexture \"tex_ready\""));
 		Engine.Run(2);
-		Assert.Equal((RoundTimer.State.FIGHT, timer.snd_fight), (timer.state, LastSound()));
+		Assert.Equal((RoundTimer.State.FIGHT, timer.snd_fight), (timer.state, Run.LastSound()));
 		Assert.True(Run.Drew("DrawTexture \"tex_fight\""));
 		Assert.False(level.p1.playerInput.inhibit || level.p2.playerInput.inhibit);
 		Engine.Run(1.5f);
@@ -44,7 +33,7 @@ public class FightTests {
 
 		Status(level.p2).HP = 0;
 		Engine.Step();
-		Assert.Equal((RoundTimer.State.END, timer.snd_p1win), (timer.state, LastSound()));
+		Assert.Equal((RoundTimer.State.END, timer.snd_p1win), (timer.state, Run.LastSound()));
 		float frozen = timer.seconds;
 		Assert.True(Run.Drew("DrawTexture \"tex_p1Win\""));
 		Engine.Run(4.9f);
@@ -58,18 +47,18 @@ public class FightTests {
 		Engine.Run(3.5f);
 		timer.seconds = 0;
 		Engine.Step();
-		Assert.Equal((RoundTimer.State.END, timer.snd_timeout, 0f), (timer.state, LastSound(), timer.seconds));
+		Assert.Equal((RoundTimer.State.END, timer.snd_timeout, 0f), (timer.state, Run.LastSound(), timer.seconds));
 		Assert.True(Run.Drew("DrawTexture \"tex_timeout\""));
 		Status(Scenes.level.p1).HP = 0;
 		Engine.Step();
-		Assert.Equal(timer.snd_timeout, LastSound());
+		Assert.Equal(timer.snd_timeout, Run.LastSound());
 		Engine.Run(5.1f);
 		Assert.Equal(100, Status(Scenes.level.p1).HP);
 	}
 
 	[Fact]
 	public void FighterPosesFromInput() {
-		Level level = Fight("Fight!");
+		Level level = Run.PickLevel("Fight!");
 		Balancer p1 = level.p1;
 		Run.Press("P1 - Punch");
 		Assert.Equal(0, Spring(p1.arm_L_joint).spring);
@@ -114,7 +103,7 @@ public class FightTests {
 
 	[Fact]
 	public void FighterKeepsBalanceUntilItFalls() {
-		Level level = Fight("Fight!");
+		Level level = Run.PickLevel("Fight!");
 		Balancer p1 = level.p1;
 		Engine.Run(3.1f);
 		Assert.True(p1.chest_joint.useSpring && p1.leg_L_joint.useSpring && p1.head_joint.useSpring);
@@ -139,7 +128,7 @@ public class FightTests {
 		Engine.Run(1);
 		Assert.Equal(0, Status(p1).HP);
 		Assert.True(p1.head_joint.rigidbody.force.y > lifted && p1.chest_joint.rigidbody.force.y > 0);
-		Assert.Equal(level.roundTimer.snd_p2win, LastSound());
+		Assert.Equal(level.roundTimer.snd_p2win, Run.LastSound());
 
 		Balancer p2 = level.p2;
 		p2.pelvis.rotation = Quaternion.Euler(0, 180, -60);
@@ -149,7 +138,7 @@ public class FightTests {
 
 	[Fact]
 	public void EnemyAiDefendsPunchesAndSteps() {
-		Level level = Fight("Ready, Fight!");
+		Level level = Run.PickLevel("Ready, Fight!");
 		EnemyAI ai = level.p2.GetComponent<EnemyAI>();
 		Assert.True(ai.inputs.stepBack && ai.inputs.punchA);
 		List<float> punches = new List<float> { Time.time };
@@ -186,7 +175,7 @@ public class FightTests {
 
 	[Fact]
 	public void HudFollowsHpAndInput() {
-		Level level = Fight("Fight!");
+		Level level = Run.PickLevel("Fight!");
 		Engine.Run(3.1f);
 		Status(level.p1).HP = 50;
 		Status(level.p2).HP = 25;
@@ -203,7 +192,7 @@ public class FightTests {
 
 	[Fact]
 	public void HitsSoundPushAndHurt() {
-		Level level = Fight("Fight!");
+		Level level = Run.PickLevel("Fight!");
 		Engine.Run(3.1f);
 		GameObject fist = level.p1.wrist_R_joint.gameObject;
 		HingeJoint head = level.p2.head_joint;
@@ -239,7 +228,7 @@ public class FightTests {
 
 	[Fact]
 	public void CameraFollowsBothFightersAndF5Reloads() {
-		Level level = Fight("Fight!");
+		Level level = Run.PickLevel("Fight!");
 		Transform camera = level.sideCamera.transform;
 		Engine.Run(5);
 		Assert.Equal(new Vector3(0, 2.5f, -8), camera.position);
@@ -262,7 +251,7 @@ public class FightTests {
 	[Fact]
 	public void PewVoicePlaysEveryFiveToFourteenSeconds() {
 		List<float> times = new List<float>();
-		AudioSource voice = Fight("Fight!").voice.audio;
+		AudioSource voice = Run.PickLevel("Fight!").voice.audio;
 		AudioClip clip = null;
 		for (int i = 0; i < 60 * 60; i++) {
 			Engine.Step();

@@ -5,13 +5,6 @@ using UnityEngine;
 using Xunit;
 
 public class RaceTests {
-	static Level Race(string button, int nth) {
-		Run.ToNews();
-		Run.Click(button, nth);
-		Engine.Step();
-		return Scenes.level;
-	}
-
 	static Collider Body(string tag) {
 		GameObject go = new GameObject("body");
 		go.tag = tag;
@@ -20,7 +13,7 @@ public class RaceTests {
 
 	[Fact]
 	public void RaceCountsDownAndTheFirstGoalWins() {
-		Level level = Race("WASD", 1);
+		Level level = Run.PickLevel("WASD");
 		GameplayManager manager = level.gameplay;
 		Assert.Null(level.p2Goal);
 		Assert.True(level.p1.playerInput.inhibit);
@@ -30,14 +23,14 @@ public class RaceTests {
 		Assert.Equal(GameplayManager.State.START, manager.state);
 		Engine.Run(0.1f);
 		Assert.Equal(GameplayManager.State.READY, manager.state);
-		Assert.Same(manager.snd_ready, AudioManager.instance.audio.lastOneShot);
+		Assert.Same(manager.snd_ready, Run.LastSound());
 		Assert.True(Run.Drew("DrawTexture \"tex_ready\""));
 		Engine.Run(2.9f);
 		Assert.Equal(GameplayManager.State.READY, manager.state);
 		Assert.True(Run.Drew("Label \"0.00\" RoundTime"));
 		Engine.Run(0.1f);
 		Assert.Equal(GameplayManager.State.GAME, manager.state);
-		Assert.Same(manager.snd_fight, AudioManager.instance.audio.lastOneShot);
+		Assert.Same(manager.snd_fight, Run.LastSound());
 		Assert.False(level.p1.playerInput.inhibit);
 		Engine.Run(1);
 		Assert.True(Run.Drew("Label \"1.0"));
@@ -48,7 +41,7 @@ public class RaceTests {
 		level.p1Goal.gameObject.SendMessage("OnTriggerEnter", Body("Player"), SendMessageOptions.DontRequireReceiver);
 		Engine.Step();
 		Assert.Equal(GameplayManager.State.END, manager.state);
-		Assert.Same(manager.snd_p1Wins, AudioManager.instance.audio.lastOneShot);
+		Assert.Same(manager.snd_p1Wins, Run.LastSound());
 		Assert.True(Run.Drew("DrawTexture \"tex_p1Wins\""));
 		string clock = Engine.Drawn.Find(line => line.Contains("RoundTime"));
 		Engine.Run(4.9f);
@@ -61,20 +54,20 @@ public class RaceTests {
 
 	[Fact]
 	public void TwoPlayerRaceDrawsTheLineAndPlayerTwoCanWin() {
-		Level level = Race("B O U N C E", 2);
+		Level level = Run.PickLevel("B O U N C E", 2);
 		Assert.Equal("Level_Sports_JUMP_2P", Application.loadedLevelName);
 		Assert.True(Run.Drew("DrawTexture \"black\" (0, 379, 1024, 10)"));
 		Engine.Run(4.1f);
 		Assert.False(level.p2.playerInput.inhibit);
 		level.p2Goal.gameObject.SendMessage("OnTriggerEnter", Body("Player"), SendMessageOptions.DontRequireReceiver);
 		Engine.Step();
-		Assert.Same(level.gameplay.snd_p2Wins, AudioManager.instance.audio.lastOneShot);
+		Assert.Same(level.gameplay.snd_p2Wins, Run.LastSound());
 		Assert.False(level.p1Goal.triggered);
 	}
 
 	[Fact]
 	public void SliderHoldsMovesHoldsAndReturns() {
-		ObjectSlider slider = Race("WASD", 1).slider;
+		ObjectSlider slider = Run.PickLevel("WASD").slider;
 		float start = Time.timeSinceLevelLoad;
 		float[] times = { 0.5f, 2, 3.5f, 5, 6.5f };
 		float[] heights = { 0, 1.5f, 3, 1.5f, 0 };
@@ -95,7 +88,7 @@ public class RaceTests {
 
 	[Fact]
 	public void CentreOfMassAndOrientationFollowTheirSettings() {
-		Level level = Race("WASD", 1);
+		Level level = Run.PickLevel("WASD");
 		COMSetter com = level.p1.pelvis.GetComponent<COMSetter>();
 		Engine.Run(0.1f);
 		Assert.Equal(new Vector3(0, -0.1f, 0), level.p1.pelvis.centerOfMass);

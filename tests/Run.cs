@@ -22,6 +22,18 @@ static class Run {
 		return gameState;
 	}
 
+	/// <summary>
+	/// Picks a level on the news page, by the nth button of that name, and runs its first frame.
+	/// </summary>
+	public static Level PickLevel(string button, int nth = 1) {
+		ToNews();
+		Click(button, nth);
+		Engine.Step();
+		return Scenes.level;
+	}
+
+	public static AudioClip LastSound() { return AudioManager.instance.audio.lastOneShot; }
+
 	public static void Click(string name, int nth = 1) {
 		Engine.Click(name, nth);
 		Engine.Step();
