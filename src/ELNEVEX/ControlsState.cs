@@ -40,7 +40,7 @@ namespace ELNEVEX{
 			
 			GUILayout.BeginArea(backRect);
 			// The layout area holds only spacing, so it draws nothing.
-			GUILayout.BeginHorizontal(GUILayout.Width(960), GUILayout.Height(640));
+			GUILayout.BeginHorizontal(GUILayout.Width(Config.minScreenWidth), GUILayout.Height(Config.minScreenHeight));
 			GUILayout.Space(20);
 				
 			GUILayout.Space(20);

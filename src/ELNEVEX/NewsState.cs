@@ -35,7 +35,7 @@ namespace ELNEVEX {
 
 
 			// Show background
-			Rect anchor = new Rect(0, 0, 960, 640);
+			Rect anchor = new Rect(0, 0, Config.minScreenWidth, Config.minScreenHeight);
 			anchor.x = (Screen.width-anchor.width) / 2;
 			anchor.y =  (Screen.height-anchor.height) / 2;
 
@@ -44,7 +44,7 @@ namespace ELNEVEX {
 			// Show IU
 			GUI.skin = guiSkin;
 			GUILayout.BeginArea(anchor);
-			GUILayoutOption[] options = new GUILayoutOption[] { GUILayout.Width(960), GUILayout.Height(640) };
+			GUILayoutOption[] options = new GUILayoutOption[] { GUILayout.Width(Config.minScreenWidth), GUILayout.Height(Config.minScreenHeight) };
 			GUILayout.BeginHorizontal(options);
 			GUILayout.Space(20);
 
