@@ -39,7 +39,7 @@ namespace ELNEVEX {
 			
 			if(ciclePos < 0) {
 				// Maps a negative remainder, e.g. from a start offset, back into the cycle range.
-				ciclePos += (_pauseA + _movingTime + _pauseB + _movingTime);
+				ciclePos += fullCycle;
 			}
 			
 			
@@ -55,16 +55,16 @@ namespace ELNEVEX {
 				
 				// Normalised to 0..1; with _pauseA 1 and _movingTime 2, ciclePos 2 gives 0.5,
 				// halfway.
-				float cyclePos = (ciclePos - _pauseA) / _movingTime;
-				position = Vector3.Lerp( pos_start.position, pos_stop.position, cyclePos);
+				float moveProgress = (ciclePos - _pauseA) / _movingTime;
+				position = Vector3.Lerp( pos_start.position, pos_stop.position, moveProgress);
 				
 			} else if(ciclePos < _pauseA + _movingTime + _pauseB) {
 				
 				position	=	pos_stop.position;
 				
 			} else {
-				float cyclePos = (ciclePos - (_pauseA + _movingTime + _pauseB)) / _movingTime;
-				position	=	Vector3.Lerp( pos_stop.position, pos_start.position, cyclePos);
+				float moveProgress = (ciclePos - (_pauseA + _movingTime + _pauseB)) / _movingTime;
+				position	=	Vector3.Lerp( pos_stop.position, pos_start.position, moveProgress);
 			}
 			
 			transform.position = position;
