@@ -65,7 +65,7 @@ namespace ELNEVEX {
 
         public static int packBytes( byte b1, byte b2, byte b3, byte b4 ) {
             // b4 becomes the top byte, so b4 >= 128 gives a negative int.
-            return ((((int)b1)) | ((int)b2 << 8) | ((int)b3 << 16) | ((int)b4 << 24));
+            return b1 | (b2 << 8) | (b3 << 16) | (b4 << 24);
         }
 
         /// <summary>
@@ -96,7 +96,7 @@ namespace ELNEVEX {
         /// </summary>
         public static float byte2float( byte val, float min, float max ) {
             float range = max - min;
-            float v = (float)val / 255.0f;
+            float v = val / 255.0f;
             return v * range + min;
         }
 
@@ -131,8 +131,8 @@ namespace ELNEVEX {
         public static bool _isEmailValid( string email ) {
             // An empty address is rejected before the regex runs.
             if( email == string.Empty ) return false;
-            string ua = "^(([^<>()[\\]\\\\.,;:\\s@\\\"]+(\\.[^<>()[\\]\\\\.,;:\\s@\\\"]+)*)|(\\\".+\\\"))@((\\[[0-9]{1,3}\\.[0-9]{1,3}\\.[0-9]{1,3}\\.[0-9]{1,3}\\])|(([a-zA-Z\\-0-9]+\\.)+[a-zA-Z]{2,}))$";
-            System.Text.RegularExpressions.Regex rgx = new System.Text.RegularExpressions.Regex(ua);
+            string pattern = "^(([^<>()[\\]\\\\.,;:\\s@\\\"]+(\\.[^<>()[\\]\\\\.,;:\\s@\\\"]+)*)|(\\\".+\\\"))@((\\[[0-9]{1,3}\\.[0-9]{1,3}\\.[0-9]{1,3}\\.[0-9]{1,3}\\])|(([a-zA-Z\\-0-9]+\\.)+[a-zA-Z]{2,}))$";
+            System.Text.RegularExpressions.Regex rgx = new System.Text.RegularExpressions.Regex(pattern);
             return rgx.Match(email).Success;
         }
     }
