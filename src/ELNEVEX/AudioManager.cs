@@ -74,8 +74,8 @@ namespace ELNEVEX
         public void playOneShot2D(AudioClip clip, float volume = 1)
         {
             // The stored "volume" preference scales the sound and falls back to 0.5 when unset.
-            float soundVoume = PlayerPrefs.GetFloat("volume", 0.5f);
-            instance.audio.PlayOneShot(clip, volume * soundVoume);
+            float soundVolume = PlayerPrefs.GetFloat("volume", 0.5f);
+            instance.audio.PlayOneShot(clip, volume * soundVolume);
         }
     }
 }
